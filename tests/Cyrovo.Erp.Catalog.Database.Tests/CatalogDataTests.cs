@@ -1,5 +1,6 @@
 using Cyrovo.Erp.Catalog.Database.Models;
 using Cyrovo.Erp.Catalog.Database.Stubs;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -8,7 +9,7 @@ namespace Cyrovo.Erp.Catalog.Database.Tests;
 // CatalogDbContext on the SQL Server stand-in.
 public class CatalogDataTests : IDisposable
 {
-    readonly Microsoft.Data.Sqlite.SqliteConnection connection = SqlServerStandIn.Open();
+    readonly SqliteConnection connection = SqlServerStandIn.Open();
     readonly ServiceProvider provider;
 
     public CatalogDataTests() => provider = StandInServices.Build(connection);
@@ -75,14 +76,19 @@ public class CatalogDataTests : IDisposable
         AssertRefused(new Tenant { TenantCode = "T0002", CompanyName = "同資料庫", DatabaseName = "Erp_T0001", TenantStatusId = statusId });
         AssertRefused(new Tenant { TenantCode = "T0003", CompanyName = "無狀態", DatabaseName = "Erp_T0003", TenantStatusId = statusId + 100 });
 
-        var accountId = Guid.NewGuid();
+        AssertRefused(new TenantStatus { Code = "ACTIVE", Name = "同代碼" });
+
+        var (accountId, tenantUserId) = (Guid.NewGuid(), Guid.NewGuid());
         using (var context = NewContext())
         {
-            context.TenantMember.Add(new TenantMember { TenantId = deleted.TenantId, UserAccountId = accountId, TenantUserId = Guid.NewGuid(), IsDelete = true });
+            context.TenantMember.Add(new TenantMember { TenantId = deleted.TenantId, UserAccountId = accountId, TenantUserId = tenantUserId, IsDelete = true });
             context.TenantUsage.Add(new TenantUsage { TenantId = deleted.TenantId, UsageDate = DateTime.Today });
+            context.SchemaVersion.Add(new SchemaVersion { ScriptName = "2026-11-11_create_tenant_base.sql" });
             context.SaveChanges();
         }
         AssertRefused(new TenantMember { TenantId = deleted.TenantId, UserAccountId = accountId, TenantUserId = Guid.NewGuid() });
+        AssertRefused(new TenantMember { TenantId = deleted.TenantId, UserAccountId = Guid.NewGuid(), TenantUserId = tenantUserId });
         AssertRefused(new TenantUsage { TenantId = deleted.TenantId, UsageDate = DateTime.Today });
+        AssertRefused(new SchemaVersion { ScriptName = "2026-11-11_create_tenant_base.sql" });
     }
 }
