@@ -3,12 +3,12 @@ using Microsoft.AspNetCore.Identity;
 namespace Cyrovo.Erp.Catalog.Database.ApplicationDB;
 
 // 平台管理帳號；於 IdentityUser 之上附加密碼變更、登入時間、帳號期限與啟用狀態等欄位。
+/// <summary>
+/// Staff account built on Identity; DisplayName is limited to 100 characters by
+/// PlatformDbContext.
+/// </summary>
 public class PlatformUser : IdentityUser<Guid>
 {
-    /// <summary>
-    /// Staff account built on Identity; DisplayName is limited to 100 characters by
-    /// PlatformDbContext.
-    /// </summary>
     public bool MustChangePassword { get; set; }
 
     public DateTime PasswordChangedTime { get; set; }
